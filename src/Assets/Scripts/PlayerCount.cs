@@ -1,0 +1,5 @@
+public enum Player
+{
+    First,
+    Second
+}
