@@ -145,7 +145,6 @@ namespace UnityEngine
             this.a = a;
         }
 
-        public static Color white => new Color(1, 1, 1);
         public static Color green => new Color(0, 1, 0);
     }
 
