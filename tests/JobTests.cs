@@ -64,11 +64,8 @@ public class JobTests
     public void J3_TutorialAnimatesAndSpaceOrEscapeLeaveIt()
     {
         Load("TutorialClassic");
-        Image picture = Find<Image>("Tutorial");
-        Run(0.02f);
-        Sprite first = picture.sprite;
-        Run(0.2f);
-        Assert.NotEqual(first, picture.sprite);
+        Run(0.12f);
+        Assert.Equal("tutorial-classic-2", Find<Image>("Tutorial").sprite.name);
         Input.Press(KeyCode.Escape);
         Run(0.06f);
         Assert.Equal("Menu", Engine.sceneName);
