@@ -156,7 +156,6 @@ namespace UnityEngine
     public enum KeyCode
     {
         Space,
-        Return,
         Escape,
         KeypadEnter,
         Mouse0,

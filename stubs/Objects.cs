@@ -23,12 +23,17 @@ namespace UnityEngine
 
         public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation)
         {
-            GameObject copy = original.Copy(null);
+            GameObject copy = Instantiate(original, null);
             copy.transform.localPosition = position;
             return copy;
         }
 
-        public static GameObject Instantiate(GameObject original, Transform parent, bool worldPositionStays = false) => original.Copy(parent);
+        public static GameObject Instantiate(GameObject original, Transform parent, bool worldPositionStays = false)
+        {
+            GameObject copy = original.Copy(parent);
+            copy.name += "(Clone)";
+            return copy;
+        }
     }
 
     public class GameObject : Object
@@ -81,7 +86,7 @@ namespace UnityEngine
 
         internal GameObject Copy(Transform parent)
         {
-            GameObject copy = new GameObject(parent == null && transform.parent == null ? name + "(Clone)" : name);
+            GameObject copy = new GameObject(name);
             copy.tag = tag;
             copy.layer = layer;
             copy.activeSelf = activeSelf;
@@ -108,6 +113,8 @@ namespace UnityEngine
         public new string name { get => gameObject.name; set => gameObject.name = value; }
         public string tag { get => gameObject.tag; set => gameObject.tag = value; }
         internal override bool gone => gameObject.destroyed;
+
+        public override string ToString() => $"{name} ({GetType().Name})";
 
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
