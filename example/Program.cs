@@ -18,6 +18,7 @@ while (!Engine.ended && (line = Console.ReadLine()) != null)
     if (words.Length == 0 || words[0].StartsWith("#")) continue;
     if (Console.IsInputRedirected) Console.WriteLine("> " + line);
     MainMenu menu = GameObject.Find("Menu")?.GetComponent<MainMenu>();
+    MusicPlayer music = GameObject.Find("Music")?.GetComponent<MusicPlayer>();
     switch (words[0])
     {
         case "wait" when words.Length == 2 && float.TryParse(words[1], out float seconds):
@@ -35,9 +36,9 @@ while (!Engine.ended && (line = Console.ReadLine()) != null)
         case "click" when menu != null && words.Length == 2 && words[1] == "Quit":
             menu.QuitGame();
             break;
-        case "volume" when GameObject.Find("Music") != null && words.Length == 2 && float.TryParse(words[1], out float volume):
-            GameObject.Find("Music").GetComponent<MusicPlayer>().ChangeVolume(volume);
-            Console.WriteLine($"volume: {GameObject.Find("Music").GetComponent<AudioSource>().volume}");
+        case "volume" when music != null && words.Length == 2 && float.TryParse(words[1], out float volume):
+            music.ChangeVolume(volume);
+            Console.WriteLine($"volume: {music.GetComponent<AudioSource>().volume}");
             break;
         case "show":
             Show();
