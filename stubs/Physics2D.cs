@@ -64,13 +64,14 @@ namespace UnityEngine
                 body.position += body.velocity * Time.deltaTime;
             }
             List<Collider2D> colliders = live.SelectMany(go => go.components.OfType<Collider2D>()).Where(c => c.enabled).ToList();
+            Dictionary<Collider2D, Rigidbody2D> bodies = colliders.ToDictionary(c => c, Body);
             var touching = new HashSet<(Collider2D, Collider2D)>();
             for (int i = 0; i < colliders.Count; i++)
             {
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
                     Collider2D a = colliders[i], b = colliders[j];
-                    if (Body(a) == null && Body(b) == null || a.gameObject == b.gameObject) continue;
+                    if (bodies[a] == null && bodies[b] == null || a.gameObject == b.gameObject) continue;
                     if (Vector2.Distance(a.transform.position, b.transform.position) < a.radius + b.radius) touching.Add((a, b));
                 }
             }
