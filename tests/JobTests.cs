@@ -32,7 +32,7 @@ public class JobTests
     static T Find<T>(string name) => GameObject.Find(name).GetComponent<T>();
 
     [Fact]
-    public void J1_IntroOpensMenuAfterItsDelay()
+    public void IntroOpensMenuAfterItsDelay()
     {
         Load("Intro");
         Run(2.9f);
@@ -42,7 +42,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J2_MenuSetsModeOpensTutorialAndQuits()
+    public void MenuSetsModeOpensTutorialAndQuits()
     {
         Load("Menu");
         Find<MainMenu>("Menu").PlayGame(true);
@@ -61,7 +61,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J3_TutorialAnimatesAndSpaceOrEscapeLeaveIt()
+    public void TutorialAnimatesAndSpaceOrEscapeLeaveIt()
     {
         Load("TutorialClassic");
         Run(0.12f);
@@ -76,7 +76,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J4_MusicPlaysClipsInTurnWrapsAndTakesTheVolume()
+    public void MusicPlaysClipsInTurnWrapsAndTakesTheVolume()
     {
         Load("Menu");
         AudioSource source = Find<AudioSource>("Music");
@@ -92,7 +92,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J5_RaceStartsWithPaintingsCountdownAndZoom()
+    public void RaceStartsWithPaintingsCountdownAndZoom()
     {
         Load("Race");
         Run(0.02f);
@@ -116,7 +116,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J6_AxesDriveAndSteerAndTheFasterArtistPushesTheSlower()
+    public void AxesDriveAndSteerAndTheFasterArtistPushesTheSlower()
     {
         Load("Race");
         Run(5.2f);
@@ -140,7 +140,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J7_ClassicRoundPicksUpBanksSpawnsAndWins()
+    public void ClassicRoundPicksUpBanksSpawnsAndWins()
     {
         Load("Race");
         Run(5.2f);
@@ -172,7 +172,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J8_DrawingRoundShowsFreezesCountsBanksAndShowsResults()
+    public void DrawingRoundShowsFreezesCountsBanksAndShowsResults()
     {
         StaticVar.isDrawing = true;
         Load("Race");
@@ -206,7 +206,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J9_HazardsMoveSwitchAndKnockPaintingsOff()
+    public void HazardsMoveSwitchAndKnockPaintingsOff()
     {
         Load("Race");
         Transform patrol = GameObject.Find("PatrolHazard").transform;
@@ -245,7 +245,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J10_BridgePartsSetAndRestoreTheLayers()
+    public void BridgePartsSetAndRestoreTheLayers()
     {
         Load("Race");
         Run(5.2f);
@@ -262,7 +262,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J11_ModeratorHeadPopsUpWithAQuoteAndGoes()
+    public void ModeratorHeadPopsUpWithAQuoteAndGoes()
     {
         Load("Race");
         GameObject head = null;
