@@ -190,15 +190,15 @@ public class ArtistController : MonoBehaviour {
 			GetComponentInChildren<ArtContainer>().RemoveCarriedArt();
 			}
 
-			var toslow = col.gameObject.GetComponent<Patrol>();
-			var toTimed = col.gameObject.GetComponent<Timed>();
+			var patrol = col.gameObject.GetComponent<Patrol>();
+			var timed = col.gameObject.GetComponent<Timed>();
 
 			Vector2 direction;
 
-			if (toslow) {
-				direction = toslow.bounceVector;
-			} else if (toTimed) {
-				direction = toTimed.bounceVector;
+			if (patrol) {
+				direction = patrol.bounceVector;
+			} else if (timed) {
+				direction = timed.bounceVector;
 			} else {
 				direction = new Vector2(transform.position.x - col.gameObject.transform.position.x, transform.position.y - col.gameObject.transform.position.y);
 			}
