@@ -110,15 +110,15 @@ public class GameManager : MonoBehaviour {
 	}
 
 	//is called when player picks the item up
-	public void PaintingPicked(Player tag) {
-		if (tag == Player.First){
+	public void PaintingPicked(Player player) {
+		if (player == Player.First){
 			spawnedFirst = false;
 		}
 		else{
 			spawnedSecond = false;
 		}
 		
-		if (players[0].GetComponent<ArtistController>().playerNumber == tag) {
+		if (players[0].GetComponent<ArtistController>().playerNumber == player) {
 			players[0].GetComponentInChildren<ArtContainer>().AddCarriedArt();
 		} else {
 			players[1].GetComponentInChildren<ArtContainer>().AddCarriedArt();
