@@ -58,31 +58,29 @@ public class ImageRemover : MonoBehaviour
         transform.parent = null;
 
         falling = true;
-        transform.parent = null;
         angularVelocity = Vector3.zero;
 
-        Vector3 target = where;
         float gravity = Physics.gravity.magnitude;
         // Selected angle in radians
         float angle = Mathf.PI/3;
 
         // Positions of this object and the target on the same plane
-        Vector3 planarTarget = new Vector3(target.x, 0, target.z);
-        Vector3 planarPostion = new Vector3(transform.position.x, 0, transform.position.z);
+        Vector3 planarTarget = new Vector3(where.x, 0, where.z);
+        Vector3 planarPosition = new Vector3(transform.position.x, 0, transform.position.z);
 
         // Planar distance between objects
-        float distance = Vector3.Distance(planarTarget, planarPostion);
+        float distance = Vector3.Distance(planarTarget, planarPosition);
         // Distance along the y axis between objects
-        float yOffset = transform.position.y - target.y;
+        float yOffset = transform.position.y - where.y;
 
         float initialVelocity = (1 / Mathf.Cos(angle)) * Mathf.Sqrt((0.5f * gravity * Mathf.Pow(distance, 2)) / (distance * Mathf.Tan(angle) + yOffset));
 
-        Vector3 velocityx = new Vector3(0, initialVelocity * Mathf.Sin(angle), initialVelocity * Mathf.Cos(angle));
+        Vector3 launchVelocity = new Vector3(0, initialVelocity * Mathf.Sin(angle), initialVelocity * Mathf.Cos(angle));
 
         // Rotate our velocity to match the direction between the two objects
-        float angleBetweenObjects = Vector3.Angle(Vector3.forward, planarTarget - planarPostion) * (target.x > transform.position.x ? 1 : -1);
+        float angleBetweenObjects = Vector3.Angle(Vector3.forward, planarTarget - planarPosition) * (where.x > transform.position.x ? 1 : -1);
 
-        Vector3 finalVelocity = Quaternion.AngleAxis(angleBetweenObjects, Vector3.up) * velocityx;
+        Vector3 finalVelocity = Quaternion.AngleAxis(angleBetweenObjects, Vector3.up) * launchVelocity;
         finalVelocity.x*=2;
         finalVelocity.y/=2;
         velocity = finalVelocity;
