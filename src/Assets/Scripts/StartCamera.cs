@@ -12,7 +12,7 @@ public class StartCamera : MonoBehaviour
         {
             GetComponent<CameraPolish>().enabled = true;
         }
-        ); ;
+        );
         Camera.main.transform.DOMove(goalPosition, 5f).SetEase(Ease.InExpo);
     }
 
