@@ -13,8 +13,8 @@ public class CameraFollow : MonoBehaviour
     {
         if(following)
         {
-            Vector3 clientPos = target.TransformPoint(new Vector3(0, 0, -10));
-            transform.position = Vector3.SmoothDamp(transform.position, clientPos, ref velocity, smoothTime);
+            Vector3 targetPos = target.TransformPoint(new Vector3(0, 0, -10));
+            transform.position = Vector3.SmoothDamp(transform.position, targetPos, ref velocity, smoothTime);
         }
     }
 

@@ -35,13 +35,13 @@ public class CameraPolish : MonoBehaviour {
 	}
 
 	private Vector3 GetAvgDirection() {
-		Vector3 tempDirection = Vector3.zero;
-		//get avg direction
+		Vector3 avgPosition = Vector3.zero;
+		//get avg position
 		foreach (GameObject player in players) {
-			tempDirection += player.transform.position;
+			avgPosition += player.transform.position;
 		}
-		tempDirection /= players.Length;
+		avgPosition /= players.Length;
 
-		return (tempDirection - transform.position);
+		return (avgPosition - transform.position);
 	}
 }
